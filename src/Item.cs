@@ -299,9 +299,8 @@ public class Item : MonoBehaviour
                     }
                 }
 
-                // RaycastAll takes a direction as its second argument, but here it is given an end
-                // point. The hits found are only logged.
-                RaycastHit2D[] hits = Physics2D.RaycastAll(Point.transform.position, Point.transform.position +player.transform.localScale.x* Vector3.right * 50);
+                // Casts 50 along the line of fire. The hits found are only logged.
+                RaycastHit2D[] hits = Physics2D.RaycastAll(Point.transform.position, player.transform.localScale.x* Vector3.right, 50);
                 Debug.DrawLine(Point.transform.position, Point.transform.position + player.transform.localScale.x * Vector3.right * 40);
                 foreach (RaycastHit2D r in hits)
                 {

@@ -72,6 +72,7 @@ public class Unit : MonoBehaviour
         if (_Hp > 0) {
             if (Target == null) {
                 Idle();
+                Walk();
             }
             else {
                 Follow();
@@ -214,7 +215,7 @@ public class Unit : MonoBehaviour
             if (I.GetComponent<Item>().Condition == Condition) {
                 // Casts downward a distance of 5; only hits tagged "Land" place the created
                 // object, 0.5 above the hit point.
-                RaycastHit2D[] hit = Physics2D.RaycastAll(transform.position, transform.position + transform.localScale.x * Vector3.down * 5);
+                RaycastHit2D[] hit = Physics2D.RaycastAll(transform.position, transform.localScale.x * Vector3.down, 5);
                 Debug.DrawLine(transform.position, transform.position + transform.localScale.x * Vector3.down * 5);
                 foreach (RaycastHit2D hit1 in hit)
                 {

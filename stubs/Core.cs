@@ -257,12 +257,14 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
         internal static bool inFrame;
 
-        /// <summary>Runs one frame of the given length: Start before a script's first Update, then
-        /// Update, coroutines, LateUpdate, due Destroys, and a scene load asked for in the frame.</summary>
+        /// <summary>Runs one frame of the given length: counts down delayed Destroys, calls Start
+        /// before a script's first Update, then Update, coroutines and LateUpdate; at its end the
+        /// Destroys that are due and a scene load asked for in the frame take effect.</summary>
         public static void Frame(float deltaTime)
         {
             inFrame = true;
             Time.deltaTime = deltaTime;
+            for (int i = 0; i < destroys.Count; i++) destroys[i] = (destroys[i].obj, destroys[i].time - deltaTime);
             List<MonoBehaviour> scripts = objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in scripts)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
@@ -275,12 +277,8 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in scripts)
                 if (b.started && Runs(b)) Call(b, "LateUpdate");
-            for (int i = 0; i < destroys.Count; i++)
-            {
-                var (obj, time) = destroys[i];
-                destroys[i] = (obj, time - deltaTime);
-                if (time - deltaTime <= 0) { Kill(obj); destroys.RemoveAt(i--); }
-            }
+            foreach (var (obj, time) in destroys.ToArray())
+                if (time <= 0) { Kill(obj); destroys.Remove((obj, time)); }
             inFrame = false;
             SceneManagement.SceneManager.LoadPending();
             Input.EndFrame();
