@@ -4,7 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Loads the level that the example builds, with no key held, and runs its first frame.</summary>
+/// <summary>Loads the level that the example builds, with no key held and no Public object kept
+/// from another test, and runs its first frame.</summary>
 public abstract class LevelTest
 {
     protected readonly Player player;
@@ -15,6 +16,7 @@ public abstract class LevelTest
         Game.Install();
         foreach (KeyCode key in System.Enum.GetValues<KeyCode>()) Input.Release(key);
         Input.SetTouches();
+        foreach (Public kept in Object.FindObjectsOfType<Public>()) Object.Destroy(kept.gameObject);
         PlayerPrefs.DeleteAll();
         if (!newSave) PlayerPrefs.SetInt("First", 1);
         SceneManager.LoadScene("_1");
@@ -45,6 +47,7 @@ public abstract class LevelTest
         Input.SetTouches(Find(button).transform.position - Camera.main.transform.position);
         Run(frames);
         Input.SetTouches();
+        foreach (Public kept in Object.FindObjectsOfType<Public>()) Object.Destroy(kept.gameObject);
     }
 
     protected static void Send(Component to, string message, Component other) =>
