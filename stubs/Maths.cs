@@ -39,10 +39,8 @@ namespace UnityEngine
         public float magnitude => (float)System.Math.Sqrt(x * x + y * y);
         public Vector2 normalized => magnitude == 0 ? this : this / magnitude;
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float f) => new Vector2(a.x * f, a.y * f);
         public static Vector2 operator /(Vector2 a, float f) => new Vector2(a.x / f, a.y / f);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     /// <summary>A rotation kept as Euler angles in degrees: enough for turning about z.</summary>

@@ -106,8 +106,9 @@ public class ItemTests : LevelTest
     [Fact]
     public void I5_Throw()
     {
-        Item cup = Hold(Game.Item("cup", -84, -2));
-        cup.Use();
+        Item cup = Game.Item("cup", -84, -2);
+        cup.GetComponent<Rigidbody2D>().gravityScale = 0;
+        Hold(cup).Use();
         Assert.Null(player._Item);
         Assert.True(cup.Falling);
         Assert.Equal(1, cup.GetComponent<Rigidbody2D>().gravityScale);

@@ -60,6 +60,11 @@ public class TriggerTests : LevelTest
         Put(player, -70, -2);
         Run(2);
         Assert.False(second.GetComponent<AudioSource>().mute);
+        Put(player, -64, -2);
+        Run();
+        Assert.True(second.GetComponent<AudioSource>().mute);
+        Put(player, -70, -2);
+        Run(2);
         Key(KeyCode.I);
         Assert.Null(box._Item[0]);
         Assert.False(second.GetComponent<AudioSource>().isPlaying);
