@@ -35,8 +35,8 @@ public static class Game
         while ((line = System.Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-            bool counted = words.Length > 0 && int.TryParse(words[0], out _);
-            int count = counted ? int.Parse(words[0]) : 1;
+            bool counted = words.Length > 0 && int.TryParse(words[0], out int count);
+            if (!counted) count = 1;
             string[] keys = words.Skip(counted ? 1 : 0).ToArray();
             foreach (KeyCode key in System.Enum.GetValues<KeyCode>())
                 if (keys.Contains(key.ToString())) Input.Press(key); else Input.Release(key);
@@ -171,15 +171,10 @@ public static class Game
 
     static void Level()
     {
-        Player player = PlayerObject();
+        PlayerObject();
         CameraObject();
-        foreach (string name in new[] { "BoxPoint", "EnemyPoint", "point", "point2", "SleepPoint" })
-            Make(name, 0, 0);
-        GameObject.Find("BoxPoint").transform.position = new Vector3(0, -20);
-        GameObject.Find("EnemyPoint").transform.position = new Vector3(-60, -2);
-        GameObject.Find("point").transform.position = new Vector3(0, -50);
-        GameObject.Find("point2").transform.position = new Vector3(0, -60);
-        GameObject.Find("SleepPoint").transform.position = new Vector3(-76, -2);
+        Make("BoxPoint", 0, -20);
+        Make("EnemyPoint", -60, -2);
         Sprite("moon", 0, -15);
 
         Unit goblin = Unit("goblin", -50, -2, "SendItem");
@@ -229,9 +224,9 @@ public static class Game
         story.Time_1_Active.Add(Sprite("morning_stall", -68, -2));
         story.Time_2_Active.Add(Sprite("day_stall", -67, -2));
         story.Time_3_Active.Add(Sprite("night_stall", -69, -2));
-        story.point = GameObject.Find("point");
-        story.point2 = GameObject.Find("point2");
-        story.SleepPoint = GameObject.Find("SleepPoint");
+        story.point = Make("point", 0, -50);
+        story.point2 = Make("point2", 0, -60);
+        story.SleepPoint = Make("SleepPoint", -76, -2);
         story.DiskBox = disks;
         story.tex = Make("news", 0, 0).AddComponent<Text>();
         story.teachtext.Add(Make("hint_0", 0, 0).AddComponent<Text>());

@@ -302,8 +302,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
         }
 
-        internal static IEnumerable<T> All<T>() where T : Behaviour =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).Where(c => c.enabled);
+        internal static IEnumerable<T> All<T>() where T : Behaviour => Object.FindObjectsOfType<T>().Where(c => c.enabled);
 
         internal static void Kill(Object obj)
         {
