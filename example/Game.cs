@@ -35,7 +35,8 @@ public static class Game
         while ((line = System.Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-            bool counted = words.Length > 0 && int.TryParse(words[0], out int count);
+            int count = 1;
+            bool counted = words.Length > 0 && int.TryParse(words[0], out count);
             if (!counted) count = 1;
             string[] keys = words.Skip(counted ? 1 : 0).ToArray();
             foreach (KeyCode key in System.Enum.GetValues<KeyCode>())
