@@ -180,7 +180,7 @@ public static class Game
 
         Unit goblin = Unit("goblin", -50, -2, "SendItem");
         goblin.Condition = "Food";
-        goblin._Items.Add(Sprite("goblin_snack", 0, -20));
+        goblin._Items.Add(Item("goblin_snack", 0, -20).gameObject);
         Unit joker = Unit("Joker", -60, -1, "Enemy", "Joker");
         joker.speed = 2;
 

@@ -33,8 +33,8 @@ public class CameraScr : MonoBehaviour {
 			transform.position = Vector3.Lerp(transform.position, new Vector3(Player.transform.position.x,
 			Player.transform.position.y + 3.1f, -10), 0.035f);
 		}
-		// The overlay toggles only while the player is active. Otherwise it is forced shut and
-		// faded out.
+		// The overlay toggles only while the player is active. Otherwise it is faded out, and an
+		// overlay left open is shut once the player is active again without the item.
 		if (Player._Active) {
             if (Player._Item!=null) {
                 if (Input.GetKeyDown(KeyCode.P)) {
@@ -69,7 +69,6 @@ public class CameraScr : MonoBehaviour {
 				}
 			}
 		} else {
-            ItemUItrue = false;
 			BlackShow_0(0.3f,0);
             _ItemExplain.text = string.Empty;
         }

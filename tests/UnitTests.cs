@@ -104,7 +104,7 @@ public class UnitTests : LevelTest
     {
         Unit goblin = Get<Unit>("goblin");
         Item cup = Game.Item("cup", -50, -2), bun = Game.Item("bun", -50, -2, "Food");
-        bun.DestroyTime = 2;
+        bun.DestroyTime = 1;
         Run();
         Send(goblin, "OnTriggerEnter2D", cup);
         Assert.Same(goblin.handpoint.transform, cup.transform.parent);
@@ -116,11 +116,19 @@ public class UnitTests : LevelTest
         Assert.True(cup.GetComponent<Rigidbody2D>().velocity.x < 0);
 
         Send(goblin, "OnTriggerEnter2D", bun);
-        Run(18);
+        Run(8);
         Assert.Same(bun.gameObject, goblin._Item);
-        Run(4);
+        Run(3);
         Assert.Equal(-20, bun.transform.position.y);
-        Assert.Same(goblin._Items[0], goblin._Item);
+        GameObject snack = goblin._Items[0];
+        Run();
+        Assert.Same(snack, goblin._Item);
+        Assert.Equal(goblin.handpoint.transform.position, snack.transform.position);
+        Run(8);
+        Assert.Same(snack, goblin._Item);
+        Run();
+        Assert.Null(goblin._Item);
+        Assert.True(snack.GetComponent<Rigidbody2D>().velocity.x < 0);
     }
 
     [Fact]

@@ -44,6 +44,16 @@ public class ViewTests : LevelTest
         candle.Pic = new Sprite();
         Touch("B_Search");
         Assert.Same(candle.Pic, view._Item.GetComponent<SpriteRenderer>().sprite);
+        Key(KeyCode.T);
+        Run(11);
+        Assert.True(view.UI.activeSelf);
+        float x = player.transform.position.x;
+        Key(KeyCode.D);
+        Assert.True(player.transform.position.x > x);
+
+        player._LoadItem = candle.gameObject;
+        Key(KeyCode.U);
+        Key(KeyCode.P);
         player._Item = null;
         Run();
         Assert.False(view.ItemUItrue);
