@@ -46,18 +46,12 @@ public class ViewTests : LevelTest
         Assert.Same(candle.Pic, view._Item.GetComponent<SpriteRenderer>().sprite);
         Key(KeyCode.T);
         Run(11);
+        Assert.False(view.ItemUItrue);
+        Assert.False(player._Stop);
         Assert.True(view.UI.activeSelf);
         float x = player.transform.position.x;
         Key(KeyCode.D);
         Assert.True(player.transform.position.x > x);
-
-        player._LoadItem = candle.gameObject;
-        Key(KeyCode.U);
-        Key(KeyCode.P);
-        player._Item = null;
-        Run();
-        Assert.False(view.ItemUItrue);
-        Assert.False(player._Stop);
 
         player._Item = candle.gameObject;
         player._CD[0] = 1;
