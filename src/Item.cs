@@ -472,8 +472,8 @@ public class Item : MonoBehaviour
         {
             if (I.GetComponent<Item>().Falling || Falling)
             {
-                // Ammo is added each time the overlap is seen. Nothing here stops the same ammo
-                // item from being counted again before it is moved away.
+                // Ammo is added when the overlap is seen and emptied from the ammo item, so a
+                // repeated overlap before it is moved away adds nothing.
                 if (!_Item.Contains(I) && I.GetComponent<Item>()._Buff.Contains("Ammo"))
                 {
                     if (Voice.Count > 1)
@@ -482,6 +482,7 @@ public class Item : MonoBehaviour
                         Destroy(a, 1);
                     }
                     AmmoNumb += I.GetComponent<Item>().AmmoNumb;
+                    I.GetComponent<Item>().AmmoNumb = 0;
                     I.transform.position = GameObject.Find("BoxPoint").transform.position;
                 }
             }

@@ -429,8 +429,8 @@ public class Player : MonoBehaviour
             else
             {
                 // Carrying slows touch movement by half the item's mass: _Speed 5 with mass 2
-                // gives 3. A heavy enough item makes it zero or negative.
-                RealSpeed = _Speed - _Item.GetComponent<Rigidbody2D>().mass * 0.5f;
+                // gives 3. A heavy enough item stops it, but never turns it around.
+                RealSpeed = System.Math.Max(0, _Speed - _Item.GetComponent<Rigidbody2D>().mass * 0.5f);
                 _Item.transform.localScale = new Vector3(1, 1, 1);
                 _Item.GetComponent<Rigidbody2D>().gravityScale = 0;
             }
@@ -744,13 +744,8 @@ public class Player : MonoBehaviour
                     }
                     else
                     {
-                        // Both axes are compared in turn, so a candidate nearer in x or in y alone
-                        // replaces the current one; the result depends on search order.
-                        if (System.Math.Abs(T_Target.transform.position.x - transform.position.x) > System.Math.Abs(go.transform.position.x - transform.position.x))
-                        {
-                            T_Target = go;
-                        }
-                        if (System.Math.Abs(T_Target.transform.position.y - transform.position.y) > System.Math.Abs(go.transform.position.y - transform.position.y))
+                        // A candidate nearer in straight-line distance replaces the current one.
+                        if ((T_Target.transform.position - transform.position).magnitude > (go.transform.position - transform.position).magnitude)
                         {
                             T_Target = go;
                         }

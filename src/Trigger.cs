@@ -295,7 +295,7 @@ public class Trigger : MonoBehaviour
         }
 
         if (_Buff.Contains("Box")) {
-            if (an != null) {
+            if (an.Count > 0) {
                 an[0].SetTrigger("Start");
             }
             if(_Voice.Count > 0)

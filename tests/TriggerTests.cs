@@ -197,14 +197,16 @@ public class TriggerTests : LevelTest
     public void T11_BoxTrigger()
     {
         Trigger crate = At("crate", -50, "Box", "creak");
-        crate.an.Add(crate.gameObject.AddComponent<Animator>());
         crate._Item.AddRange(new[] { Game.Sprite("coin", 0, 0), Game.Sprite("ring", 0, 0) });
         Run();
-        Key(KeyCode.I);
-        Assert.True(crate.an[0].GetBool("Start"));
+        Key(KeyCode.I); // no animator assigned: still sounds and lets out the coin
         Assert.NotNull(Find("creak(Clone)"));
         Assert.Equal(-50, Find("coin").transform.position.x);
         Assert.Equal(new[] { "ring" }, crate._Item.ConvertAll(i => i.name));
+        crate.an.Add(crate.gameObject.AddComponent<Animator>());
+        Key(KeyCode.I);
+        Assert.True(crate.an[0].GetBool("Start"));
+        Assert.Equal(-50, Find("ring").transform.position.x);
     }
 
     [Fact]
