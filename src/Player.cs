@@ -744,8 +744,9 @@ public class Player : MonoBehaviour
                     }
                     else
                     {
-                        // A candidate nearer in straight-line distance replaces the current one.
-                        if ((T_Target.transform.position - transform.position).magnitude > (go.transform.position - transform.position).magnitude)
+                        // A candidate nearer in straight-line distance across the plane replaces
+                        // the current one.
+                        if (((Vector2)(T_Target.transform.position - transform.position)).magnitude > ((Vector2)(go.transform.position - transform.position)).magnitude)
                         {
                             T_Target = go;
                         }
