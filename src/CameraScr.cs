@@ -100,10 +100,10 @@ public class CameraScr : MonoBehaviour {
 	public void BlackShow_0(float BlackTime,float BlackNumb) {
 		// Rate is the remaining gap divided by BlackTime, so the fade eases out. From 0 toward 0.9
 		// over 0.2 s it starts at 4.5 per second and stops anywhere within 0.1 of the target.
-		float a = 1.0f * BlackNumb - Numb_B;
-		float b = (float)a / BlackTime;
-		if (a>0.1||a<-0.1) {
-			Numb_B = Numb_B + Time.deltaTime * b;
+		float gap = BlackNumb - Numb_B;
+		float rate = gap / BlackTime;
+		if (gap>0.1||gap<-0.1) {
+			Numb_B = Numb_B + Time.deltaTime * rate;
 		} else {
 			Stop_B = true;
 		}
@@ -116,10 +116,8 @@ public class CameraScr : MonoBehaviour {
     /// </summary>
     public void BlackShow_1(bool _bt) {
         if (_bt) {
-            float a = 1f;
-            float b = (float)a / 2f;
             if (Numb_B_1 > 0f) {
-                Numb_B_1 = Numb_B_1 - Time.deltaTime * b;
+                Numb_B_1 = Numb_B_1 - Time.deltaTime / 2f;
                 Black_1.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, Numb_B_1);
             } else {
                 Numb_B_1 = 1f;

@@ -517,8 +517,6 @@ public class Item : MonoBehaviour
             rig.AddForce(Vector3.right * player.transform.localScale.x * 200 + Vector3.up * 200);
             Falling = true;
 
-            // Only clears the local parameter; the caller's object is unaffected.
-            t = null;
             if (_Buff.Contains("HoldItem") && _Item[0] != null)
             {
                 _Item[0].SetActive(false);

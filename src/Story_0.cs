@@ -327,7 +327,7 @@ public class Story_0 : MonoBehaviour
     {
         // The moon follows the player's x at 1/8 scale, while DayTime places it at 1/5 scale.
         // Because this runs every frame, Update overrides the DayTime value.
-        cha_1 = new Vector3(0, 0, 0) + player.transform.position;
+        cha_1 = player.transform.position;
         Moon_Pic.transform.position = new Vector3(cha_1.x / 8f, Moon_Pic.transform.position.y, 0);
     }
     public void Story()

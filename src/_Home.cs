@@ -34,8 +34,8 @@ public class _Home : MonoBehaviour {
 			a = a + 1;
 			if (Voice != null) {
 				// The copy of the click sound object is removed after two seconds.
-				GameObject pb = Instantiate(Voice, transform.position, Quaternion.identity) as GameObject;
-				Destroy(pb, 2f);
+				GameObject voice = Instantiate(Voice, transform.position, Quaternion.identity);
+				Destroy(voice, 2f);
 			}
 		}
 	}

@@ -11,7 +11,7 @@ public class danrudanchu : MonoBehaviour {
 
 	void Start () {
 		Spriter = GetComponent<SpriteRenderer>();
-		Spriter.GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, 0f);
+		Spriter.material.color = new Color(1f, 1f, 1f, 0f);
 		Prompt.SetActive(false);
 	}
 	
@@ -48,6 +48,6 @@ public class danrudanchu : MonoBehaviour {
 			// Every child Renderer must also carry a SpriteRenderer, or this throws.
 			r.GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, sped);
 		}
-		Spriter.GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, sped);
+		Spriter.material.color = new Color(1f, 1f, 1f, sped);
 	}
 }
