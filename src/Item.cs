@@ -47,7 +47,7 @@ public class Item : MonoBehaviour
     /// Sorting layer the item returns to while falling. Set once in Start; "Default" and "Decorate"
     /// both map to "Item".
     /// </summary>
-    string s;
+    string fallSortingLayer;
 
     public float Length;
     public float Width;
@@ -62,8 +62,8 @@ public class Item : MonoBehaviour
     public float ZaTime;
     
     void Start () {
-        // Trigger-tagged objects skip all setup, so player, rig and s stay unset. Any path that
-        // uses them must also be guarded by the Trigger check.
+        // Trigger-tagged objects skip all setup, so player, rig and fallSortingLayer stay unset. Any
+        // path that uses them must also be guarded by the Trigger check.
         if (!_Buff.Contains("Trigger"))
         {
             if (this.tag == "Item" && this.transform.GetChild(0) != null)
@@ -88,15 +88,15 @@ public class Item : MonoBehaviour
                 if (this.GetComponent<SpriteRenderer>().sortingLayerName == "Default")
                 {
                     this.GetComponent<SpriteRenderer>().sortingLayerName = "Item";
-                    s = "Item";
+                    fallSortingLayer = "Item";
                 }
                 else if (this.GetComponent<SpriteRenderer>().sortingLayerName == "Decorate")
                 {
-                    s = "Item";
+                    fallSortingLayer = "Item";
                 }
                 else
                 {
-                    s = this.GetComponent<SpriteRenderer>().sortingLayerName;
+                    fallSortingLayer = this.GetComponent<SpriteRenderer>().sortingLayerName;
                 }
             }
 
@@ -148,7 +148,7 @@ public class Item : MonoBehaviour
                 this.transform.GetChild(0).GetComponent<Collider2D>().isTrigger = false;
                 if (this.GetComponent<SpriteRenderer>().sortingLayerName != "Item")
                 {
-                    this.GetComponent<SpriteRenderer>().sortingLayerName = s;
+                    this.GetComponent<SpriteRenderer>().sortingLayerName = fallSortingLayer;
                 }
                 rig.gravityScale = 2;
                 rig.freezeRotation = false;
@@ -291,11 +291,11 @@ public class Item : MonoBehaviour
                 player._CD[0] = 0.5f;
                 if (_Item.Count>0)
                 {
-                    foreach (GameObject s in _Item)
+                    foreach (GameObject template in _Item)
                     {
-                        GameObject e = Instantiate(s, Point.transform.position, Quaternion.identity);
-                        e.transform.localScale = new Vector3(4 * player.transform.localScale.x, 4, 4);
-                        Destroy(e, 0.1f);
+                        GameObject effect = Instantiate(template, Point.transform.position, Quaternion.identity);
+                        effect.transform.localScale = new Vector3(4 * player.transform.localScale.x, 4, 4);
+                        Destroy(effect, 0.1f);
                     }
                 }
 
@@ -493,18 +493,18 @@ public class Item : MonoBehaviour
     {
         // Picks -1 or 1 at random, so released contents pop out to a random side. The first draw
         // is always overwritten.
-        int a = Random.Range(-1, 2);
+        int side = Random.Range(-1, 2);
         do
         {
-            a = Random.Range(-1, 2);
+            side = Random.Range(-1, 2);
         }
-        while (a == 0);
+        while (side == 0);
         if (_Buff.Contains("Box") && _Item.Count > 0)
         {
             // LIFO: the item that went into the box last comes out first.
             _Item[_Item.Count - 1].transform.localScale = new Vector3(1, 1, 1);
             _Item[_Item.Count - 1].transform.position = this.transform.position + new Vector3(0, 1, 0);
-            _Item[_Item.Count - 1].GetComponent<Rigidbody2D>().AddForce(Vector3.up * 100 + Vector3.left * a * 120);
+            _Item[_Item.Count - 1].GetComponent<Rigidbody2D>().AddForce(Vector3.up * 100 + Vector3.left * side * 120);
             _Item.Remove(_Item[_Item.Count - 1]);
         }
     }
@@ -563,22 +563,22 @@ public class Item : MonoBehaviour
                 }
                 else
                 {
-                    GameObject a = _Item[0];
-                    a.GetComponent<Item>().Keeped = false;
-                    a.GetComponent<SpriteRenderer>().sortingLayerName = "Item";
-                    a.GetComponent<Rigidbody2D>().gravityScale = 2;
-                    a.GetComponent<Item>().Falling = false;
-                    a.transform.parent = player.transform.parent;
-                    a.transform.position = GameObject.Find("BoxPoint").transform.position;
-                    _Item.Remove(a);
-                    a.GetComponent<Item>().ZaTime = 15;
+                    GameObject food = _Item[0];
+                    food.GetComponent<Item>().Keeped = false;
+                    food.GetComponent<SpriteRenderer>().sortingLayerName = "Item";
+                    food.GetComponent<Rigidbody2D>().gravityScale = 2;
+                    food.GetComponent<Item>().Falling = false;
+                    food.transform.parent = player.transform.parent;
+                    food.transform.position = GameObject.Find("BoxPoint").transform.position;
+                    _Item.Remove(food);
+                    food.GetComponent<Item>().ZaTime = 15;
                     // The finished food's own first content (its cooked form) is fed back into
                     // this cooker through Box_In, then detached from the food. The food must have
                     // a non-null _Item[0].
-                    a.GetComponent<Item>()._Item[0].GetComponent<Item>().Falling = true;
-                    Box_In(a.GetComponent<Item>()._Item[0]);
-                    a.GetComponent<Item>()._Item[0].transform.localScale = new Vector3(transform.localScale.x*a.transform.localScale.x, 1, 1);
-                    a.GetComponent<Item>()._Item.Remove(a.GetComponent<Item>()._Item[0]);
+                    food.GetComponent<Item>()._Item[0].GetComponent<Item>().Falling = true;
+                    Box_In(food.GetComponent<Item>()._Item[0]);
+                    food.GetComponent<Item>()._Item[0].transform.localScale = new Vector3(transform.localScale.x*food.transform.localScale.x, 1, 1);
+                    food.GetComponent<Item>()._Item.Remove(food.GetComponent<Item>()._Item[0]);
                 }
             }
 
