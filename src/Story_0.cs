@@ -34,11 +34,11 @@ public class Story_0 : MonoBehaviour
     public GameObject SleepPoint;
     public Trigger DiskBox;
     public Text tex;
-    bool sl;
+    bool awake;
     public List<Text> teachtext;
     public bool AP = true;
-    Vector3 cha_1 = new Vector3(0, 0, 0);
-    bool sl2 = true;
+    Vector3 playerPosition = new Vector3(0, 0, 0);
+    bool openingPending = true;
     void Start()
     {
         _Unit[0].Active = false;    //   哥布林
@@ -155,7 +155,7 @@ public class Story_0 : MonoBehaviour
             // Day only counts up on entering morning, so the first DayTime call from Start makes
             // Day 1.
             Day++;
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5f, -15, 0);
+            Moon_Pic.transform.position = new Vector3(playerPosition.x / 5f, -15, 0);
             DayLight.color = new Color(135f / 255, 141f / 255f, 157f / 255f, 255f / 255);
             HouseLight.color = new Color(88f / 255f, 96f / 255f, 117f / 255f, 255f / 255);
             foreach (SpriteRenderer p in SkyPic)
@@ -229,7 +229,7 @@ public class Story_0 : MonoBehaviour
             // begins.
             _Unit[0].transform.position = _UnitPos[0];
             _Unit[0].Active = true;
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5f, -15, 0);
+            Moon_Pic.transform.position = new Vector3(playerPosition.x / 5f, -15, 0);
             DayLight.color = new Color(255f / 255, 255f / 255f, 255f / 255f, 255f / 255);
             HouseLight.color = new Color(255f / 255, 255f / 255f, 255f / 255f, 255f / 255);
             foreach (SpriteRenderer p in SkyPic)
@@ -269,7 +269,7 @@ public class Story_0 : MonoBehaviour
         }
         else if (ThisTime == 3)
         {
-            Moon_Pic.transform.position = new Vector3(cha_1.x / 5f, 4.6f, 0);
+            Moon_Pic.transform.position = new Vector3(playerPosition.x / 5f, 4.6f, 0);
             DayLight.color = new Color(0, 0, 0, 255f / 255);
             HouseLight.color = new Color(0.15f, 0.15f, 0.15f, 255f / 255);
             foreach (SpriteRenderer p in SkyPic)
@@ -327,14 +327,14 @@ public class Story_0 : MonoBehaviour
     {
         // The moon follows the player's x at 1/8 scale, while DayTime places it at 1/5 scale.
         // Because this runs every frame, Update overrides the DayTime value.
-        cha_1 = player.transform.position;
-        Moon_Pic.transform.position = new Vector3(cha_1.x / 8f, Moon_Pic.transform.position.y, 0);
+        playerPosition = player.transform.position;
+        Moon_Pic.transform.position = new Vector3(playerPosition.x / 8f, Moon_Pic.transform.position.y, 0);
     }
     public void Story()
     {
-        // The First key is 0 on a fresh save, so the player starts asleep at a fixed spot. sl2
-        // makes this run only once per scene load.
-        if(PlayerPrefs.GetInt("First")==0 && sl2)
+        // The First key is 0 on a fresh save, so the player starts asleep at a fixed spot.
+        // openingPending makes this run only once per scene load.
+        if(PlayerPrefs.GetInt("First")==0 && openingPending)
         {
             Camera.bt = true;
             player.transform.position = new Vector2(-84.02f, -2.04f);
@@ -343,7 +343,7 @@ public class Story_0 : MonoBehaviour
             player.Sleep(true);
             player._Hp = 3;
             player.Hurt = false;
-            sl2 = false;
+            openingPending = false;
         }
         // The First flag is set once the player walks past x = 0, so a later load skips the
         // opening setup.
@@ -369,17 +369,17 @@ public class Story_0 : MonoBehaviour
         //   睡听故事用的
         if (player.sleep)
         {
-            // sl gives edge detection: DayTime runs once when sleep starts and can only run again
+            // awake gives edge detection: DayTime runs once when sleep starts and can only run again
             // after the player wakes.
-            if(sl)
+            if(awake)
             {
                 DayTime();
-                sl = false;
+                awake = false;
             }
         }
         else
         {
-            sl = true;
+            awake = true;
         }
         //   把备用蜡烛给玩家-------------------------------------------------
         if (_Story[0] == 1)
