@@ -17,7 +17,7 @@ public class Unit : MonoBehaviour
     public string Condition;
 
     private Animator an;
-    private bool OnOff;
+    private bool Walking;
     private Player player;
     private Rigidbody2D rig;
 
@@ -128,7 +128,7 @@ public class Unit : MonoBehaviour
                 // Runs at double speed until within 2.5, then jumps only when grounded; once
                 // within 0.5 it knocks the player over and drops the target.
                 if (System.Math.Abs(transform.position.x - Target.transform.position.x) > 2.5f) {
-                    OnOff = true;
+                    Walking = true;
                     transform.Translate(Vector3.right * transform.localScale.x * speed * 2 * Time.deltaTime);
                 }
                 else {
@@ -149,10 +149,10 @@ public class Unit : MonoBehaviour
             }
         }
         if (_Buff.Contains("OldMan")) {
-            // Walks until within 0.3, then sits one time; OnOff stops the sit from repeating until
+            // Walks until within 0.3, then sits one time; Walking stops the sit from repeating until
             // it moves again.
             if (System.Math.Abs(transform.position.x - Target.transform.position.x) > 0.3f) {
-                OnOff = true;
+                Walking = true;
                 if (transform.position.x - Target.transform.position.x > 0) {
                     transform.localScale = new Vector3(-1, 1, 1);
                 }
@@ -162,11 +162,11 @@ public class Unit : MonoBehaviour
                 an.SetInteger("action", 1);
                 transform.position = Vector3.MoveTowards(transform.position, Target.transform.position, speed * Time.deltaTime);
             }
-            else if (OnOff == true) {
+            else if (Walking == true) {
                 transform.localScale = new Vector3(-1, 1, 1);
                 an.SetInteger("action", 4);
                 an.SetTrigger("sit");
-                OnOff = false;
+                Walking = false;
             }
         }
     }
@@ -215,14 +215,14 @@ public class Unit : MonoBehaviour
             if (I.GetComponent<Item>().Condition == Condition) {
                 // Casts downward a distance of 5; only hits tagged "Land" place the created
                 // object, 0.5 above the hit point.
-                RaycastHit2D[] hit = Physics2D.RaycastAll(transform.position, transform.localScale.x * Vector3.down, 5);
+                RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, transform.localScale.x * Vector3.down, 5);
                 Debug.DrawLine(transform.position, transform.position + transform.localScale.x * Vector3.down * 5);
-                foreach (RaycastHit2D hit1 in hit)
+                foreach (RaycastHit2D hit in hits)
                 {
-                    if (hit1.collider.tag == "Land")
+                    if (hit.collider.tag == "Land")
                     {
                         _Items[0].SetActive(true);
-                        _Items[0].transform.position = hit1.point + new Vector2(0, 0.5f);
+                        _Items[0].transform.position = hit.point + new Vector2(0, 0.5f);
                     }
                 }
             }

@@ -42,8 +42,8 @@ public class danrudanchu : MonoBehaviour {
 				SceneManager.LoadScene(1);
 			}
 		}
-		Renderer[] SR = GetComponentsInChildren<Renderer>(true);
-		foreach (Renderer r in SR)
+		Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
+		foreach (Renderer r in renderers)
 		{
 			// Every child Renderer must also carry a SpriteRenderer, or this throws.
 			r.GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, sped);
