@@ -399,8 +399,8 @@ public class Player : MonoBehaviour
                 }
                 Eyesclose = true;
                 sleep = true;
-                CameraScr cac = GameObject.Find("Main Camera").GetComponent<CameraScr>();
-                cac.bt = true;
+                CameraScr cameraScr = GameObject.Find("Main Camera").GetComponent<CameraScr>();
+                cameraScr.bt = true;
                 // Sleep length is counted in slot 2 by EveryTime only while sleep is set; waking
                 // returns to action 4, the seated pose.
                 _anaction = 5;
@@ -547,18 +547,18 @@ public class Player : MonoBehaviour
                             }
                             if (hit1.collider.name == "B_Search")
                             {
-                                CameraScr cac = GameObject.Find(Camera.main.name).GetComponent<CameraScr>();
+                                CameraScr cameraScr = GameObject.Find(Camera.main.name).GetComponent<CameraScr>();
                                 if (_Item != null)
                                 {
-                                    cac.Stop_B = false;
-                                    cac.ItemUItrue = !cac.ItemUItrue;
-                                    cac.ItemUI (cac.ItemUItrue);
+                                    cameraScr.Stop_B = false;
+                                    cameraScr.ItemUItrue = !cameraScr.ItemUItrue;
+                                    cameraScr.ItemUI (cameraScr.ItemUItrue);
                                 }
                                 else
                                 {
-                                    cac.Stop_B = false;
-                                    cac.ItemUItrue =false;
-                                    cac.ItemUI(cac.ItemUItrue);
+                                    cameraScr.Stop_B = false;
+                                    cameraScr.ItemUItrue =false;
+                                    cameraScr.ItemUI(cameraScr.ItemUItrue);
                                 }
                             }
                         }
@@ -627,18 +627,18 @@ public class Player : MonoBehaviour
                             }
                             if (hit1.collider.name == "B_Search")
                             {
-                                CameraScr cac = GameObject.Find(Camera.main.name).GetComponent<CameraScr>();
+                                CameraScr cameraScr = GameObject.Find(Camera.main.name).GetComponent<CameraScr>();
                                 if (_Item != null)
                                 {
-                                    cac.Stop_B = false;
-                                    cac.ItemUItrue = !cac.ItemUItrue;
-                                    cac.ItemUI(cac.ItemUItrue);
+                                    cameraScr.Stop_B = false;
+                                    cameraScr.ItemUItrue = !cameraScr.ItemUItrue;
+                                    cameraScr.ItemUI(cameraScr.ItemUItrue);
                                 }
                                 else
                                 {
                                     // Unlike the first-finger branch, this only clears the flag
                                     // and does not call ItemUI or reset Stop_B.
-                                    cac.ItemUItrue = false;
+                                    cameraScr.ItemUItrue = false;
                                 }
                             }
                         }
@@ -777,17 +777,17 @@ public class Player : MonoBehaviour
         }
         if (emoji == "Happy")
         {
-            GameObject gog = Instantiate(Emojis[0], EmojiPoint.transform.position, Quaternion.identity);
-            gog.transform.parent = EmojiPoint.transform;
-            Destroy(gog, 2);
+            GameObject emote = Instantiate(Emojis[0], EmojiPoint.transform.position, Quaternion.identity);
+            emote.transform.parent = EmojiPoint.transform;
+            Destroy(emote, 2);
         }
         if (emoji == "Sad")
         {
-            GameObject gog = Instantiate(Emojis[1], EmojiPoint.transform.position, Quaternion.identity);
-            gog.transform.parent = EmojiPoint.transform;
+            GameObject emote = Instantiate(Emojis[1], EmojiPoint.transform.position, Quaternion.identity);
+            emote.transform.parent = EmojiPoint.transform;
             // The sad emote is tilted 4 degrees and stays 7 seconds against 2 for happy.
-            gog.transform.Rotate(0, 0, 4);
-            Destroy(gog, 7);
+            emote.transform.Rotate(0, 0, 4);
+            Destroy(emote, 7);
         }
     }
     private void OnTriggerStay2D(Collider2D collision)
