@@ -47,7 +47,6 @@ public abstract class LevelTest
         Input.SetTouches(Find(button).transform.position - Camera.main.transform.position);
         Run(frames);
         Input.SetTouches();
-        foreach (Public kept in Object.FindObjectsOfType<Public>()) Object.Destroy(kept.gameObject);
     }
 
     protected static void Send(Component to, string message, Component other) =>
