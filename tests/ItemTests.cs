@@ -3,14 +3,6 @@ using Xunit;
 
 public class ItemTests : LevelTest
 {
-    /// <summary>The player takes the item with U.</summary>
-    Item Hold(Item item)
-    {
-        player._LoadItem = item.gameObject;
-        Key(KeyCode.U);
-        return item;
-    }
-
     [Fact]
     public void I1_Gun()
     {

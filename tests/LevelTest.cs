@@ -49,6 +49,14 @@ public abstract class LevelTest
         Input.SetTouches();
     }
 
+    /// <summary>The player takes the item with U.</summary>
+    protected Item Hold(Item item)
+    {
+        player._LoadItem = item.gameObject;
+        Key(KeyCode.U);
+        return item;
+    }
+
     protected static void Send(Component to, string message, Component other) =>
         to.gameObject.SendMessage(message, other.GetComponent<Collider2D>());
 

@@ -15,8 +15,7 @@ public class PlayerTests : LevelTest
 
         Item candle = Get<Item>("candle");
         candle.GetComponent<Rigidbody2D>().mass = 2;
-        player._LoadItem = candle.gameObject;
-        Key(KeyCode.U);
+        Hold(candle);
         Touch("B_Right", 2);
         Assert.Equal(-83.7f, player.transform.position.x, 3);
         Touch("B_Left");
@@ -63,8 +62,7 @@ public class PlayerTests : LevelTest
             Assert.Null(player._Item);
         }
         candle.Keeped = true;
-        player._LoadItem = candle.gameObject;
-        Key(KeyCode.U);
+        Hold(candle);
         Assert.Null(player._Item);
     }
 
@@ -78,8 +76,7 @@ public class PlayerTests : LevelTest
         Assert.True(lamp.activeSelf);
         Touch("B_Y");
         Assert.False(lamp.activeSelf);
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Key(KeyCode.I);
         Assert.Null(player._Item);
         Assert.False(lamp.activeSelf);
@@ -107,8 +104,7 @@ public class PlayerTests : LevelTest
     [Fact]
     public void P5_Tumble()
     {
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Key(KeyCode.T);
         Assert.True(player.rig.velocity.x < 0);
         Assert.Null(player._Item);
@@ -166,8 +162,7 @@ public class PlayerTests : LevelTest
         Assert.True(player.UIPic[2].activeSelf);
         Assert.False(player.UIPic[1].activeSelf);
 
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Run();
         GameObject search = Find("B_Search");
         Assert.True(search.activeSelf);
@@ -197,8 +192,7 @@ public class PlayerTests : LevelTest
     public void P9_RoomLayers()
     {
         GameObject room = Find("room"), body = Find("bodyC");
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Send(player, "OnTriggerStay2D", room.transform);
         Assert.Equal(LayerMask.NameToLayer("Player"), body.layer);
         room.layer = LayerMask.NameToLayer("House");

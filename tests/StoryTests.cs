@@ -69,8 +69,7 @@ public class StoryTests : LevelTest
         GameObject spare = story._Item[1];
         Run();
         Assert.False(spare.activeSelf);
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Run();
         Assert.True(spare.activeSelf);
         Key(KeyCode.U);

@@ -110,8 +110,7 @@ public class TriggerTests : LevelTest
     public void T5_Seat()
     {
         At("seat", -85, "SitWay");
-        player._LoadItem = Find("candle");
-        Key(KeyCode.U);
+        Hold(Get<Item>("candle"));
         Key(KeyCode.W);
         Assert.Equal(-85, player.transform.position.x);
         Assert.Equal(-1, player.transform.localScale.x);

@@ -152,8 +152,7 @@ public class UnitTests : LevelTest
     {
         Unit dummy = Game.Unit("dummy", -83, -2, "HitBack"), zombie = Game.Unit("zombie", -60, -2, "Zombie");
         Item sword = Game.Item("sword", -84, -2, "Weapon");
-        player._LoadItem = sword.gameObject;
-        Key(KeyCode.U);
+        Hold(sword);
         Rigidbody2D body = dummy.GetComponent<Rigidbody2D>();
         for (int blow = 0; blow < 3; blow++)
         {

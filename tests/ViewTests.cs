@@ -28,8 +28,7 @@ public class ViewTests : LevelTest
     {
         Item candle = Get<Item>("candle");
         candle.Explain = "wax";
-        player._LoadItem = candle.gameObject;
-        Key(KeyCode.U);
+        Hold(candle);
         Key(KeyCode.P);
         Assert.Same(candle.GetComponent<SpriteRenderer>().sprite, view._Item.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal("wax", view._ItemExplain.text);
