@@ -62,8 +62,8 @@ public class Item : MonoBehaviour
     public float ZaTime;
     
     void Start () {
-        // Trigger-tagged objects skip all setup, so player, rig and fallSortingLayer stay unset. Any
-        // path that uses them must also be guarded by the Trigger check.
+        // Trigger-tagged objects skip all setup, so player, rig and fallSortingLayer stay unset.
+        // Any path that uses them must also be guarded by the Trigger check.
         if (!_Buff.Contains("Trigger"))
         {
             if (this.tag == "Item" && this.transform.GetChild(0) != null)

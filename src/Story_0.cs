@@ -369,8 +369,8 @@ public class Story_0 : MonoBehaviour
         //   睡听故事用的
         if (player.sleep)
         {
-            // awake gives edge detection: DayTime runs once when sleep starts and can only run again
-            // after the player wakes.
+            // awake gives edge detection: DayTime runs once when sleep starts and can only run
+            // again after the player wakes.
             if(awake)
             {
                 DayTime();

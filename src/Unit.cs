@@ -149,8 +149,8 @@ public class Unit : MonoBehaviour
             }
         }
         if (_Buff.Contains("OldMan")) {
-            // Walks until within 0.3, then sits one time; Walking stops the sit from repeating until
-            // it moves again.
+            // Walks until within 0.3, then sits one time; Walking stops the sit from repeating
+            // until it moves again.
             if (System.Math.Abs(transform.position.x - Target.transform.position.x) > 0.3f) {
                 Walking = true;
                 if (transform.position.x - Target.transform.position.x > 0) {
